@@ -1,4 +1,5 @@
 using Prism.Unity;
+using Unity;
 using UTMTool2.Views;
 
 namespace UTMTool2
@@ -25,8 +26,9 @@ namespace UTMTool2
             Container.RegisterTypeForNavigation<HoehenkorrektionPage>();
             // Container-controlled lifetime keeps one instance, so every page resolving
             // UTMLocation or UTMBerechnungen shares the same state.
-            Container.RegisterType<Models.UTMLocation>(new Microsoft.Practices.Unity.ContainerControlledLifetimeManager());
-            Container.RegisterType<Models.UTMBerechnungen>(new Microsoft.Practices.Unity.ContainerControlledLifetimeManager());
+            Container.RegisterType<Models.UTMLocation>(new Unity.Lifetime.ContainerControlledLifetimeManager());
+            Container.RegisterType<Models.UTMBerechnungen>(new Unity.Lifetime.ContainerControlledLifetimeManager());
+            Container.RegisterType<IVersionInfo, VersionInfo>();
         }
     }
 }

@@ -1,7 +1,6 @@
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Navigation;
-using Prism.Services;
 using UTMTool2.Models;
 using Xamarin.Forms;
 

@@ -6,7 +6,7 @@ using ProjNet.CoordinateSystems.Transformations;
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Microsoft.Practices.Unity;
+using Unity;
 using Xamarin.Forms;
 
 using UTMTool2.Models;
@@ -246,10 +246,10 @@ namespace UTMTool2.ViewModels
                 var ctFac = new CoordinateTransformationFactory();
 
                 // WGS84-Geowert
-                ICoordinateSystem wgs84 = GeographicCoordinateSystem.WGS84;
+                CoordinateSystem wgs84 = GeographicCoordinateSystem.WGS84;
 
                 //UTM
-                ICoordinateSystem utmWGS84 = ProjectedCoordinateSystem.WGS84_UTM(zoneNumber, true);
+                CoordinateSystem utmWGS84 = ProjectedCoordinateSystem.WGS84_UTM(zoneNumber, true);
 
                 // Erstelle ein Transformationsobjekt, um WGS84 nach UTM zu transformieren.
                 var trans = ctFac.CreateFromCoordinateSystems(wgs84, utmWGS84);

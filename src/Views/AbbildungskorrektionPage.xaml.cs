@@ -1,4 +1,3 @@
-using UTMTool2.Abstractions;
 using UTMTool2.ViewModels;
 using UTMTool2.Views;
 using Xamarin.Forms;
