@@ -76,6 +76,19 @@ namespace UTMTool2.Tests
                 Assert.DoesNotContain("Kennziffer", screen);
                 Assert.DoesNotContain("[Abbildungskorrektion]", screen);
             }
+
+            // Offline: nothing answers at the proxy.
+            var proxy = HttpClient.DefaultProxy;
+            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:1");
+            try
+            {
+                Do(phone, "search 10115 Berlin");
+            }
+            finally
+            {
+                HttpClient.DefaultProxy = proxy;
+            }
+            Assert.Contains("Kein passender Ort gefunden.", phone.Screen());
         }
 
         [Fact]
@@ -92,6 +105,13 @@ namespace UTMTool2.Tests
             Assert.Contains("\n1.999,487m\n", phone.Screen());
             Do(phone, "slide 2 20000");
             Assert.Contains("\n19.989,750m²\n", phone.Screen());
+
+            // A new scale recomputes every value: 0.9996 gives -40 cm / km.
+            var viewModel = (AbbildungskorrektionPageViewModel)phone.CurrentPage.BindingContext;
+            viewModel.Massstab = 0.9996;
+            Assert.Equal(-40, viewModel.Reduktion, 9);
+            Assert.Equal(1999.2, viewModel.StreckeAbgebildet, 9);
+            Assert.Equal(19984.0032, viewModel.FlaecheAbgebildet, 9);
         }
 
         [Fact]
@@ -105,13 +125,23 @@ namespace UTMTool2.Tests
             // 50 m NHN + 45 m undulation: 1000 m * 0.999744 * (1 - 0.095 / 6382).
             Assert.Contains("Höhe NHN 50m\n", screen);
             Assert.Contains("Undulation 45m\n", screen);
+            Assert.Contains("Reduktion\n-27,1 cm / km\n", screen);
             Assert.Contains("\n999,729m\n", screen);
             Do(phone, "slide 1 1000");
+            Assert.Contains("Reduktion\n-42,0 cm / km\n", phone.Screen());
             Assert.Contains("\n999,580m\n", phone.Screen());
             Do(phone, "slide 2 60");
+            Assert.Contains("Reduktion\n-42,2 cm / km\n", phone.Screen());
             Assert.Contains("\n999,578m\n", phone.Screen());
             Do(phone, "slide 4 20000");
             Assert.Contains("\n19.983,110m²\n", phone.Screen());
+
+            // A new scale recomputes every value, still reduced for 1.06 km.
+            var viewModel = (HoehenkorrektionPageViewModel)phone.CurrentPage.BindingContext;
+            viewModel.Massstab = 0.9996;
+            Assert.Equal(999.6 * (1 - 1.06 / 6382) * 100 - 100000, viewModel.Reduktion, 9);
+            Assert.Equal(999.6 * (1 - 1.06 / 6382), viewModel.StreckeAbgebildet, 9);
+            Assert.Equal(20000 * 0.9996 * 0.9996 * Math.Pow(1 - 1.06 / 6382, 2), viewModel.FlaecheAbgebildet, 9);
         }
 
         [Fact]

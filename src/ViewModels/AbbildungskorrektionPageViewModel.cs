@@ -50,6 +50,9 @@ namespace UTMTool2.ViewModels
                 if (SetProperty(ref _massstab, value))
                 {
                     _location.Massstab = _massstab;
+                    Reduktion = _berechnungen.CalcReduktion(0);
+                    StreckeAbgebildet = _berechnungen.CalcStrecke(_streckeGemessen, 0);
+                    FlaecheAbgebildet = _berechnungen.CalcFlaeche(_flaecheGemessen, 0);
                 }
             }
         }

@@ -7,8 +7,8 @@ using Xamarin.Forms;
 namespace UTMTool2.ViewModels
 {
     /// <summary>
-    /// Recomputes the projected distance and area whenever the height, undulation or a measured
-    /// value changes. The map scale is kept in the shared location object.
+    /// Recomputes the reduction, the projected distance and area whenever the scale, height,
+    /// undulation or a measured value changes. The map scale is kept in the shared location object.
     /// </summary>
     public class HoehenkorrektionPageViewModel : BindableBase, INavigationAware
     {
@@ -35,8 +35,8 @@ namespace UTMTool2.ViewModels
             _berechnungen = berechnungen;
 
             // The projected values are filled once at construction so the page starts with results
-            // for the default inputs. Reduktion is evaluated with 0 only here.
-            Reduktion = _berechnungen.CalcReduktion(0);
+            // for the default inputs.
+            Reduktion = _berechnungen.CalcReduktion((_hoehe + _undulation) / 1000);
             // Height plus undulation, divided by 1000, is the value passed on. With the defaults
             // this is (50 + 45) / 1000 = 0.095.
             FlaecheAbgebildet = _berechnungen.CalcFlaeche(_flaecheGemessen, (_hoehe + _undulation) / 1000);
@@ -54,6 +54,9 @@ namespace UTMTool2.ViewModels
                 if (SetProperty(ref _massstab, value))
                 {
                     _location.Massstab = _massstab;
+                    Reduktion = _berechnungen.CalcReduktion((_hoehe + _undulation) / 1000);
+                    StreckeAbgebildet = _berechnungen.CalcStrecke(_streckeGemessen, (_hoehe + _undulation) / 1000);
+                    FlaecheAbgebildet = _berechnungen.CalcFlaeche(_flaecheGemessen, (_hoehe + _undulation) / 1000);
                 }
             }
         }
@@ -76,7 +79,8 @@ namespace UTMTool2.ViewModels
                 // recalculation.
                 if (SetProperty(ref _hoehe, value))
                 {
-                    // Height affects both results, so distance and area are both refreshed.
+                    // Height affects every result, so reduction, distance and area are refreshed.
+                    Reduktion = _berechnungen.CalcReduktion((_hoehe + _undulation) / 1000);
                     StreckeAbgebildet = _berechnungen.CalcStrecke(_streckeGemessen, (_hoehe + _undulation) / 1000);
                     FlaecheAbgebildet = _berechnungen.CalcFlaeche(_flaecheGemessen, (_hoehe + _undulation) / 1000);
                 }
@@ -90,6 +94,7 @@ namespace UTMTool2.ViewModels
             {
                 if (SetProperty(ref _undulation, value))
                 {
+                    Reduktion = _berechnungen.CalcReduktion((_hoehe + _undulation) / 1000);
                     StreckeAbgebildet = _berechnungen.CalcStrecke(_streckeGemessen, (_hoehe + _undulation) / 1000);
                     FlaecheAbgebildet = _berechnungen.CalcFlaeche(_flaecheGemessen, (_hoehe + _undulation) / 1000);
                 }

@@ -142,9 +142,17 @@ namespace UTMTool2.ViewModels
             // ProcessGeoCodingResult.
             SearchResultText = "Suche Koordinaten...";
 
-            var geoCodingResult = await GetGoogleCoords(searchString);
+            try
+            {
+                var geoCodingResult = await GetGoogleCoords(searchString);
 
-            ProcessGeoCodingResult(geoCodingResult);
+                ProcessGeoCodingResult(geoCodingResult);
+            }
+            catch
+            {
+                // Offline, an error reply or a body that is no JSON: the same message as any failure.
+                SearchResultText = "Kein passender Ort gefunden.";
+            }
         }
 
         
@@ -194,10 +202,11 @@ namespace UTMTool2.ViewModels
             }
             catch
             {
-                // The catch swallows every exception, including network and JSON errors raised
-                // earlier in StartSearch only if they surface here; errors from GetGoogleCoords
-                // itself propagate out of StartSearch instead.
+                // The catch swallows every exception of the evaluation; errors from GetGoogleCoords
+                // itself are caught in StartSearch. Ort and Lat / Lon may already be overwritten,
+                // so the result area is hidden.
                 SearchResultText = "Kein passender Ort gefunden.";
+                IsVisible = false;
             }
         }
 
@@ -209,13 +218,15 @@ namespace UTMTool2.ViewModels
             // umlauts survive in the query.
             string url = string.Format("http://maps.googleapis.com/maps/api/geocode/json?region=de&language=de&sensor=false&address={0}", Uri.EscapeDataString(address ?? string.Empty));
 
-            var httpClient = new HttpClient();
-            var result = await httpClient.GetAsync(url);
-            var json = await result.Content.ReadAsStringAsync();
+            using (var httpClient = new HttpClient())
+            using (var result = await httpClient.GetAsync(url))
+            {
+                var json = await result.Content.ReadAsStringAsync();
 
-            // Json-Objekt wird in Klasse "GoogleGeoCodeResult" geschrieben  
-            GoogleGeoCodeResult mydata = Newtonsoft.Json.JsonConvert.DeserializeObject<GoogleGeoCodeResult>(json);
-            return mydata;
+                // Json-Objekt wird in Klasse "GoogleGeoCodeResult" geschrieben  
+                GoogleGeoCodeResult mydata = Newtonsoft.Json.JsonConvert.DeserializeObject<GoogleGeoCodeResult>(json);
+                return mydata;
+            }
 
 
         }
@@ -227,16 +238,16 @@ namespace UTMTool2.ViewModels
             int zoneNumber = 0;
 
             // Berechne Zone/Zentralmeridian anhand des Längengrads
-            if ((lng > -12) && (lng < -6)) { Kennziffer = "29N"; zoneNumber = 29; }
-            if ((lng > -6) && (lng < 0)) { Kennziffer = "30N"; zoneNumber = 30; }
-            if ((lng > 0) && (lng < 6)) { Kennziffer = "31N"; zoneNumber = 31; }
-            if ((lng > 6) && (lng < 12)) { Kennziffer = "32N"; zoneNumber = 32; }
-            if ((lng > 12) && (lng < 18)) { Kennziffer = "33N"; zoneNumber = 33; }
-            if ((lng > 18) && (lng < 24)) { Kennziffer = "34N"; zoneNumber = 34; }
-            if ((lng > 24) && (lng < 30)) { Kennziffer = "35N"; zoneNumber = 35; }
-            // A longitude exactly on a multiple of 6 (e.g. 6.0) or outside -12..36 matches no
-            // range, so zoneNumber stays 0 and Kennziffer keeps its previous value.
-            if ((lng > 30) && (lng < 36)) { Kennziffer = "36N"; zoneNumber = 36; }
+            if ((lng >= -12) && (lng < -6)) { Kennziffer = "29N"; zoneNumber = 29; }
+            if ((lng >= -6) && (lng < 0)) { Kennziffer = "30N"; zoneNumber = 30; }
+            if ((lng >= 0) && (lng < 6)) { Kennziffer = "31N"; zoneNumber = 31; }
+            if ((lng >= 6) && (lng < 12)) { Kennziffer = "32N"; zoneNumber = 32; }
+            if ((lng >= 12) && (lng < 18)) { Kennziffer = "33N"; zoneNumber = 33; }
+            if ((lng >= 18) && (lng < 24)) { Kennziffer = "34N"; zoneNumber = 34; }
+            if ((lng >= 24) && (lng < 30)) { Kennziffer = "35N"; zoneNumber = 35; }
+            // A zone starts at its western border (e.g. 6.0 is 32N). A longitude outside -12..36
+            // matches no range, so zoneNumber stays 0 and Kennziffer keeps its previous value.
+            if ((lng >= 30) && (lng < 36)) { Kennziffer = "36N"; zoneNumber = 36; }
 
             if (zoneNumber > 0)
             {
