@@ -33,8 +33,8 @@ namespace UTMTool2.ViewModels
         private double _massstab;
         private Boolean _isVisible;
 
-        private UTMTool2.Models.UTMLocation _location;
-        private UTMTool2.Models.UTMBerechnungen _berechnungen;
+        private UTMLocation _location;
+        private UTMBerechnungen _berechnungen;
 
         #endregion
         // Ende Private Felder
@@ -224,8 +224,7 @@ namespace UTMTool2.ViewModels
                 var json = await result.Content.ReadAsStringAsync();
 
                 // Json-Objekt wird in Klasse "GoogleGeoCodeResult" geschrieben  
-                GoogleGeoCodeResult mydata = Newtonsoft.Json.JsonConvert.DeserializeObject<GoogleGeoCodeResult>(json);
-                return mydata;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<GoogleGeoCodeResult>(json);
             }
 
 
@@ -281,8 +280,7 @@ namespace UTMTool2.ViewModels
             // which its catch reports as "Kein passender Ort gefunden.".
             return null; // null wird an ProcessGeocodingResult zurückgegeben.
         }
-
+        #endregion
     }
-    #endregion
 
 }
